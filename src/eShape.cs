@@ -15,6 +15,7 @@ namespace RalleNix
         eShapeSquare,
         eShapeTriangle,
         eShapeRectangle,
+        eShapeStar,
         eShapeMax
     }
 }
