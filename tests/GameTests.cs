@@ -44,7 +44,7 @@ namespace RalleNix.Tests
             App.Tap(shown.X, shown.Y);
         }
 
-        static int Level => int.Parse(Shown().Single(s => s.X == 640 && s.Y == 60 && s.What.StartsWith("label")).What.Trim('l', 'a', 'b', 'e', ' ', '"'));
+        static int Level => int.Parse(Shown().Single(s => s.X == 640 && s.Y == 60 && s.What.StartsWith("label")).What.Split('"')[1]);
 
         /// <summary>
         /// The items of the top row (answers, picks) or of the lower row (choices, or the picks
@@ -140,7 +140,9 @@ namespace RalleNix.Tests
             Assert.Contains(Brain, shown);
             Assert.DoesNotContain(shown, line => line.StartsWith("label \"Play\""));
 
+            int level = Level;
             Choose(WaitForChoices(), true);
+            Until(() => Level == level + 1);
             shown = App.Screen();
             Assert.DoesNotContain(shown, line => line.StartsWith("label \"Undo\"") || line == Brain);
 
@@ -250,10 +252,9 @@ namespace RalleNix.Tests
         public void SharedGameLayerTestDrawsItsSceneWhenItJoinsOne()
         {
             var layer = new SharedGameLayerTest();
-            var scene = TheGame.Layer.Parent;
-            scene.AddChild(layer);
+            TheGame.Layer.AddChild(layer);
             var shown = App.Screen();
-            scene.RemoveChild(layer);
+            TheGame.Layer.RemoveChild(layer);
 
             Assert.Contains("drawing circle 40x40 #FFFFFF at 100,100", shown);
             Assert.Contains("drawing polygon 60x40 #1800FF at 640,60", shown);

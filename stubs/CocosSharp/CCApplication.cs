@@ -27,7 +27,7 @@ namespace CocosSharp
             WindowSizeInPixels = size;
         }
 
-        public CCApplication Application { get; }
+        internal CCApplication Application { get; }
         public CCSize WindowSizeInPixels { get; }
         internal CCScene RunningScene { get; private set; }
 

@@ -17,8 +17,8 @@ namespace CocosSharp
         public float PositionX { get => Position.X; set => Position = new CCPoint(value, Position.Y); }
         public float PositionY { get => Position.Y; set => Position = new CCPoint(Position.X, value); }
         public CCColor3B Color { get; set; }
-        public int ZOrder { get; private set; }
-        public CCNode Parent { get; private set; }
+        internal int ZOrder { get; private set; }
+        internal CCNode Parent { get; private set; }
 
         public CCApplication Application => Scene?.Window.Application;
         public CCRect VisibleBoundsWorldspace
