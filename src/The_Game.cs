@@ -770,6 +770,7 @@ namespace RalleNix
             List<CCSpriteCustom> spriteLast = new List<CCSpriteCustom>();
             spriteLast.Add(spriteChosenLast);
             ResetItem(spriteLast);
+            mSpritesChosen[undoCounter] = null;
             sPresentChosenCounter = undoCounter;
 
             for(int index = 0; index < undoCounter; index++)
