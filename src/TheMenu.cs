@@ -25,7 +25,7 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
   }
 
   protected override void Initialize() {
-    Initialize3();
+    InitializePlayLayout();
   }
 
   /// <summary>
@@ -65,7 +65,7 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
       return;
     }
     mPlayUndoButtons.ToggleOnce();
-    MenuTest27();
+    MenuStartAutoProgress();
   }
 
   /// <summary>
@@ -105,7 +105,7 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
   /// with spriteOffX = W/4 puts Play at 0 and the heart at +W/4. On a 1280 wide screen that gives
   /// brain -320, Play 0, heart +320.
   /// </summary>
-  void Initialize3() {
+  void InitializePlayLayout() {
     CCMenuItem CreateMenu(string name, System.Action<object> target, float offsetX, float offsetY) {
       CCSize s = Settings.WinSize;
       CCPoint p = new CCPoint(offsetX, offsetY);
@@ -133,7 +133,7 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
     int y1 = 0;
     var play = CreateMenu("Play", TogglePlayMenu, x1 + spriteOffX, y1 + spriteOffY);
     // Undo starts off screen. CustomMenuItems decides when it replaces Play.
-    var undo = CreateMenu("Undo", MenuTest31, Settings.OffScreen.X, Settings.OffScreen.Y);
+    var undo = CreateMenu("Undo", MenuUndo, Settings.OffScreen.X, Settings.OffScreen.Y);
     mPlayUndoButtons = new CustomMenuItems(new List<CCMenuItem> { play, undo });
 
     var sprite = new CCSprite("images/Brain80.png");
@@ -147,7 +147,7 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
     var unlock = CreateMenuItemImageDouble(spriteLock, spriteUnlock, ToggleHeartMenu, Settings.OffScreen.X, Settings.OffScreen.Y);
     mHeartLockButtons = new CustomMenuItems(new List<CCMenuItem> { heart, unlock });
 
-    var brain = CreateMenuItemImage(sprite, MenuTest27, x1, y1 + spriteOffY);
+    var brain = CreateMenuItemImage(sprite, MenuStartAutoProgress, x1, y1 + spriteOffY);
     mBrainButtons = new CustomMenuItems(new List<CCMenuItem> { brain });
     // The brain stays hidden until ShowPlayControls moves it on screen.
     brain.Position = Settings.OffScreen;
@@ -165,8 +165,8 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
 
     // There is nothing at x2 + speedOffX, which leaves a gap between Slow and Fast. Q sits 30
     // units in from 3/4 of the width.
-    var slow = CreateMenu("Slow", MenuTest20, x2, y2 + speedOffY);
-    var fast = CreateMenu("Fast", MenuTest19, x2 + 2 * speedOffX, y2 + speedOffY);
+    var slow = CreateMenu("Slow", MenuSpeedDown, x2, y2 + speedOffY);
+    var fast = CreateMenu("Fast", MenuSpeedUp, x2 + 2 * speedOffX, y2 + speedOffY);
     var menu = CreateMenu("Q", ToggleQuit, x2 + 3 * speedOffX - 30, y2 + speedOffY);
     var rightMenu = new CCMenu(slow, fast, menu);
     // The menu's X is the screen centre and its Y is 0, so the 60 unit y2 sits near the bottom
@@ -178,7 +178,7 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
     int quitOffY1 = 250;
     int quitOffY2 = 100;
     // Quit sits 100 units above Cancel. Both buttons hide together because they share one menu.
-    mQuitMenu = new CCMenu(CreateMenu("Cancel", ToggleQuit, quitOffX, quitOffY1), CreateMenu("Quit", MenuTest28, quitOffX, quitOffY1 + quitOffY2));
+    mQuitMenu = new CCMenu(CreateMenu("Cancel", ToggleQuit, quitOffX, quitOffY1), CreateMenu("Quit", MenuQuit, quitOffX, quitOffY1 + quitOffY2));
     mQuitMenu.Position = new CCPoint(Settings.OffScreen.X, Settings.OffScreen.Y);
     TheGame.Layer.AddChild(mQuitMenu, (int)Z_Order.Menu);
   }
@@ -186,7 +186,7 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
   /// <summary>
   /// An alternative small-font layout, not called from Initialize.
   /// </summary>
-  void Initialize1() {
+  void InitializeSmallLayout() {
     CCMenuItem CreateMenu(string name, System.Action<object> target, float offsetX, float offsetY) {
       CCSize s = Settings.WinSize;
       CCPoint p = new CCPoint(offsetX, offsetY);
@@ -200,10 +200,10 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
     int XSpread = 130;
     int YSpread = 50;
     var menu = new CCMenu(
-                 CreateMenu("++", MenuTest19, -XPos + XSpread, -YPos + YSpread),
-                 CreateMenu("--", MenuTest20, -XPos + 2 * XSpread, -YPos + YSpread),
-                 CreateMenu("PLAY", MenuTest24, -XPos + 3 * XSpread, -YPos + YSpread),
-                 CreateMenu("UNDO", MenuTest21, -XPos + 4 * XSpread, -YPos + YSpread)
+                 CreateMenu("++", MenuSpeedUp, -XPos + XSpread, -YPos + YSpread),
+                 CreateMenu("--", MenuSpeedDown, -XPos + 2 * XSpread, -YPos + YSpread),
+                 CreateMenu("PLAY", MenuStartFullAnswer_Adaptive, -XPos + 3 * XSpread, -YPos + YSpread),
+                 CreateMenu("UNDO", MenuClearChosen, -XPos + 4 * XSpread, -YPos + YSpread)
                  );
     menu.Position = Settings.Middle;
     TheGame.Layer.AddChild(menu, (int)Z_Order.Menu);
@@ -213,7 +213,7 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
   /// Debug grid of 25 items: five columns 150 apart and five rows 50 apart, starting at -300,-80
   /// from the middle.
   /// </summary>
-  void Initialize2() {
+  void InitializeDebugGrid() {
     CCMenuItem CreateMenu(string name, System.Action<object> target, float offsetX, float offsetY) {
       CCSize s = Settings.WinSize;
       CCPoint p = new CCPoint(offsetX, offsetY);
@@ -228,31 +228,31 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
     int XSpread = 150;
     int YSpread = 50;
     var menu = new CCMenu(
-                 CreateMenu("CREATE", MenuTest, XPos + XSpread, YPos),
-                 CreateMenu("RESET", MenuTest2, XPos + 2 * XSpread, YPos),
-                 CreateMenu("HIDE", MenuTest3, XPos + 3 * XSpread, YPos),
-                 CreateMenu("CHOICES", MenuTest4, XPos + 4 * XSpread, YPos),
-                 CreateMenu("ANSWERS", MenuTest5, XPos + 5 * XSpread, YPos),
-                 CreateMenu("PRESENT", MenuTest6, XPos + XSpread, YPos + YSpread),
-                 CreateMenu("MOREA", MenuTest7, XPos + 2 * XSpread, YPos + YSpread),
-                 CreateMenu("LESSA", MenuTest8, XPos + 3 * XSpread, YPos + YSpread),
-                 CreateMenu("MOREC", MenuTest9, XPos + 4 * XSpread, YPos + YSpread),
-                 CreateMenu("LESSC", MenuTest10, XPos + 5 * XSpread, YPos + YSpread),
-                 CreateMenu("CHOSEN", MenuTest11, XPos + XSpread, YPos + 2 * YSpread),
-                 CreateMenu("CHECK", MenuTest12, XPos + 2 * XSpread, YPos + 2 * YSpread),
-                 CreateMenu("L-SET", MenuTest13, XPos + 3 * XSpread, YPos + 2 * YSpread),
-                 CreateMenu("L-UP", MenuTest14, XPos + 4 * XSpread, YPos + 2 * YSpread),
-                 CreateMenu("L-DOWN", MenuTest15, XPos + 5 * XSpread, YPos + 2 * YSpread),
-                 CreateMenu("UP-10", MenuTest16, XPos + XSpread, YPos + 3 * YSpread),
-                 CreateMenu("DN-10", MenuTest17, XPos + 2 * XSpread, YPos + 3 * YSpread),
-                 CreateMenu("START", MenuTest18, XPos + 3 * XSpread, YPos + 3 * YSpread),
-                 CreateMenu("SP-UP", MenuTest19, XPos + 4 * XSpread, YPos + 3 * YSpread),
-                 CreateMenu("SP-DN", MenuTest20, XPos + 5 * XSpread, YPos + 3 * YSpread),
-                 CreateMenu("UNDO", MenuTest21, XPos + XSpread, YPos + 4 * YSpread),
-                 CreateMenu("PLAY", MenuTest22, XPos + 2 * XSpread, YPos + 4 * YSpread),
-                 CreateMenu("VERIFY", MenuTest23, XPos + 3 * XSpread, YPos + 4 * YSpread),
-                 CreateMenu("PLAY_AD", MenuTest24, XPos + 4 * XSpread, YPos + 4 * YSpread),
-                 CreateMenu("VERIFY_AD", MenuTest25, XPos + 5 * XSpread, YPos + 4 * YSpread)
+                 CreateMenu("CREATE", MenuCreateLevel, XPos + XSpread, YPos),
+                 CreateMenu("RESET", MenuResetItems, XPos + 2 * XSpread, YPos),
+                 CreateMenu("HIDE", MenuHideItems, XPos + 3 * XSpread, YPos),
+                 CreateMenu("CHOICES", MenuDisplayChoices, XPos + 4 * XSpread, YPos),
+                 CreateMenu("ANSWERS", MenuDisplayAnswer, XPos + 5 * XSpread, YPos),
+                 CreateMenu("PRESENT", MenuPresentAnswers, XPos + XSpread, YPos + YSpread),
+                 CreateMenu("MOREA", MenuAnswerCountIncrease, XPos + 2 * XSpread, YPos + YSpread),
+                 CreateMenu("LESSA", MenuAnswerCountDecrease, XPos + 3 * XSpread, YPos + YSpread),
+                 CreateMenu("MOREC", MenuCreatedCountIncrease, XPos + 4 * XSpread, YPos + YSpread),
+                 CreateMenu("LESSC", MenuCreatedCountDecrease, XPos + 5 * XSpread, YPos + YSpread),
+                 CreateMenu("CHOSEN", MenuDisplayChosen, XPos + XSpread, YPos + 2 * YSpread),
+                 CreateMenu("CHECK", MenuCheckAndStart, XPos + 2 * XSpread, YPos + 2 * YSpread),
+                 CreateMenu("L-SET", MenuLevelSet, XPos + 3 * XSpread, YPos + 2 * YSpread),
+                 CreateMenu("L-UP", MenuLevelUp, XPos + 4 * XSpread, YPos + 2 * YSpread),
+                 CreateMenu("L-DOWN", MenuLevelDown, XPos + 5 * XSpread, YPos + 2 * YSpread),
+                 CreateMenu("UP-10", MenuLevelUp10, XPos + XSpread, YPos + 3 * YSpread),
+                 CreateMenu("DN-10", MenuLevelDown10, XPos + 2 * XSpread, YPos + 3 * YSpread),
+                 CreateMenu("START", MenuStart, XPos + 3 * XSpread, YPos + 3 * YSpread),
+                 CreateMenu("SP-UP", MenuSpeedUp, XPos + 4 * XSpread, YPos + 3 * YSpread),
+                 CreateMenu("SP-DN", MenuSpeedDown, XPos + 5 * XSpread, YPos + 3 * YSpread),
+                 CreateMenu("UNDO", MenuClearChosen, XPos + XSpread, YPos + 4 * YSpread),
+                 CreateMenu("PLAY", MenuStartFullAnswer, XPos + 2 * XSpread, YPos + 4 * YSpread),
+                 CreateMenu("VERIFY", MenuVerifyAnswer, XPos + 3 * XSpread, YPos + 4 * YSpread),
+                 CreateMenu("PLAY_AD", MenuStartFullAnswer_Adaptive, XPos + 4 * XSpread, YPos + 4 * YSpread),
+                 CreateMenu("VERIFY_AD", MenuVerifyAnswer_Adaptive, XPos + 5 * XSpread, YPos + 4 * YSpread)
                  );
     menu.Position = Settings.Middle;
     TheGame.Layer.AddChild(menu, (int)Z_Order.Menu);
@@ -261,129 +261,129 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
   void Test() {
   }
 
-  void MenuTest(object sender = null) {
+  void MenuCreateLevel(object sender = null) {
     TheGame.Instance.CreateLevel();
     TheGame.Instance.CreateQuestion();
   }
 
-  void MenuTest2(object sender = null) {
+  void MenuResetItems(object sender = null) {
     TheGame.Instance.ResetItems();
   }
 
-  void MenuTest3(object sender = null) {
+  void MenuHideItems(object sender = null) {
     TheGame.Instance.HideItems();
   }
 
-  void MenuTest4(object sender = null) {
+  void MenuDisplayChoices(object sender = null) {
     TheGame.Instance.DisplayChoices();
   }
 
-  void MenuTest5(object sender = null) {
+  void MenuDisplayAnswer(object sender = null) {
     TheGame.Instance.DisplayAnswer();
   }
 
-  void MenuTest6(object sender = null) {
+  void MenuPresentAnswers(object sender = null) {
     TheGame.Instance.PresentAnswers();
   }
 
-  void MenuTest7(object sender = null) {
+  void MenuAnswerCountIncrease(object sender = null) {
     TheGame.Instance.SpritesAnswerCountIncrease();
   }
 
-  void MenuTest8(object sender = null) {
+  void MenuAnswerCountDecrease(object sender = null) {
     TheGame.Instance.SpritesAnswerCountDecrease();
   }
 
-  void MenuTest9(object sender = null) {
+  void MenuCreatedCountIncrease(object sender = null) {
     TheGame.Instance.SpritesCreatedCountIncrease();
   }
 
-  void MenuTest10(object sender = null) {
+  void MenuCreatedCountDecrease(object sender = null) {
     TheGame.Instance.SpritesCreatedCountDecrease();
   }
 
-  void MenuTest11(object sender = null) {
+  void MenuDisplayChosen(object sender = null) {
     TheGame.Instance.DisplayChosen();
   }
 
-  void MenuTest12(object sender = null) {
+  void MenuCheckAndStart(object sender = null) {
     TheGame.Instance.CheckCorrect();
     TheGame.Instance.ActionStart();
   }
 
-  void MenuTest13(object sender = null) {
+  void MenuLevelSet(object sender = null) {
     TheGame.Instance.LevelSet();
   }
 
-  void MenuTest14(object sender = null) {
+  void MenuLevelUp(object sender = null) {
     TheGame.Instance.LevelUp();
   }
 
-  void MenuTest15(object sender = null) {
+  void MenuLevelDown(object sender = null) {
     TheGame.Instance.LevelDown();
   }
 
-  void MenuTest16(object sender = null) {
+  void MenuLevelUp10(object sender = null) {
     TheGame.Instance.LevelUp10();
   }
 
-  void MenuTest17(object sender = null) {
+  void MenuLevelDown10(object sender = null) {
     TheGame.Instance.LevelDown10();
   }
 
-  void MenuTest18(object sender = null) {
+  void MenuStart(object sender = null) {
     TheGame.Instance.ActionStart();
   }
 
-  void MenuTest19(object sender = null) {
+  void MenuSpeedUp(object sender = null) {
     TheGame.Instance.SpeedUp();
   }
 
-  void MenuTest20(object sender = null) {
+  void MenuSpeedDown(object sender = null) {
     TheGame.Instance.SpeedDown();
   }
 
-  void MenuTest21(object sender = null) {
+  void MenuClearChosen(object sender = null) {
     TheGame.Instance.ClearChosen();
   }
 
-  void MenuTest22(object sender = null) {
+  void MenuStartFullAnswer(object sender = null) {
     TheGame.Instance.ActionStartFullAnswer();
   }
 
-  void MenuTest23(object sender = null) {
+  void MenuVerifyAnswer(object sender = null) {
     TheGame.Instance.ActionProgressVerifyAnswer();
   }
 
-  void MenuTest24(object sender = null) {
+  void MenuStartFullAnswer_Adaptive(object sender = null) {
     TheGame.Instance.ActionStartFullAnswer_Adaptive();
   }
 
-  void MenuTest25(object sender = null) {
+  void MenuVerifyAnswer_Adaptive(object sender = null) {
     TheGame.Instance.ActionProgressVerifyAnswer_Adaptive(1.0f);
   }
 
-  void MenuTest26(object sender = null) {
+  void MenuStartManualProgress(object sender = null) {
     TheGame.Instance.ActionStartFullAnswer_Adaptive(eGameMode.eGameModeManualProgress);
   }
 
-  void MenuTest27(object sender = null) {
+  void MenuStartAutoProgress(object sender = null) {
     TheGame.Instance.ActionStartFullAnswer_Adaptive(eGameMode.eGameModeAutoProgress);
   }
 
-  void MenuTest28(object sender = null) {
+  void MenuQuit(object sender = null) {
     Program.PlatformCode("Exit");
   }
 
-  void MenuTest29(object sender = null) {
+  void MenuExitGame(object sender = null) {
     TheGame.Instance.ExitGame();
   }
 
-  void MenuTest30(object sender = null) {
+  void MenuToggleLevelStateWait(object sender = null) {
     TheGame.Instance.ToggleLevelStateWait();
   }
 
-  void MenuTest31(object sender = null) {
+  void MenuUndo(object sender = null) {
     TheGame.Instance.UndoOne();
   }
 
