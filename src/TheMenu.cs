@@ -107,7 +107,6 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
   /// </summary>
   void InitializePlayLayout() {
     CCMenuItem CreateMenu(string name, System.Action<object> target, float offsetX, float offsetY) {
-      CCSize s = Settings.WinSize;
       CCPoint p = new CCPoint(offsetX, offsetY);
       // Size 40 SpriteFont labels. The other layouts use size 22 with the default format.
       CCMenuItemLabel label = new CCMenuItemLabel(new CCLabel(name, Settings.FontName, 40, CCLabelFormat.SpriteFont), target);
@@ -167,8 +166,8 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
     // units in from 3/4 of the width.
     var slow = CreateMenu("Slow", MenuSpeedDown, x2, y2 + speedOffY);
     var fast = CreateMenu("Fast", MenuSpeedUp, x2 + 2 * speedOffX, y2 + speedOffY);
-    var menu = CreateMenu("Q", ToggleQuit, x2 + 3 * speedOffX - 30, y2 + speedOffY);
-    var rightMenu = new CCMenu(slow, fast, menu);
+    var quit = CreateMenu("Q", ToggleQuit, x2 + 3 * speedOffX - 30, y2 + speedOffY);
+    var rightMenu = new CCMenu(slow, fast, quit);
     // The menu's X is the screen centre and its Y is 0, so the 60 unit y2 sits near the bottom
     // edge.
     rightMenu.Position = new CCPoint(Settings.Middle.X, 0);
@@ -179,7 +178,7 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
     int quitOffY2 = 100;
     // Quit sits 100 units above Cancel. Both buttons hide together because they share one menu.
     mQuitMenu = new CCMenu(CreateMenu("Cancel", ToggleQuit, quitOffX, quitOffY1), CreateMenu("Quit", MenuQuit, quitOffX, quitOffY1 + quitOffY2));
-    mQuitMenu.Position = new CCPoint(Settings.OffScreen.X, Settings.OffScreen.Y);
+    mQuitMenu.Position = Settings.OffScreen;
     TheGame.Layer.AddChild(mQuitMenu, (int)Z_Order.Menu);
   }
 
@@ -188,7 +187,6 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
   /// </summary>
   void InitializeSmallLayout() {
     CCMenuItem CreateMenu(string name, System.Action<object> target, float offsetX, float offsetY) {
-      CCSize s = Settings.WinSize;
       CCPoint p = new CCPoint(offsetX, offsetY);
       CCMenuItemLabel label = new CCMenuItemLabel(new CCLabel(name, Settings.FontName, 22), target);
       label.Position = p;
@@ -215,7 +213,6 @@ sealed class TheMenu : CommonSingleton<TheMenu> {
   /// </summary>
   void InitializeDebugGrid() {
     CCMenuItem CreateMenu(string name, System.Action<object> target, float offsetX, float offsetY) {
-      CCSize s = Settings.WinSize;
       CCPoint p = new CCPoint(offsetX, offsetY);
       CCMenuItemLabel label = new CCMenuItemLabel(new CCLabel(name, Settings.FontName, 22), target);
       label.Position = p;
