@@ -37,20 +37,12 @@ sealed class TheMessenger : CommonSingleton<TheMessenger> {
     Brainya = new CCSprite("images/Brain80.png");
     TheGame.Layer.AddChild(Brainya, (int)Z_Order.Info);
 
-    float offsetX = 0;
-    float offsetY = 200;
-    float qx = Settings.WinSize.Center.X + offsetX;
-    float qy = Settings.WinSize.Center.Y + offsetY;
-    Messages.Position = new CCPoint(qx, qy);
+    Messages.Position = new CCPoint(Settings.WinSize.Center.X, Settings.WinSize.Center.Y + 200);
 
     // Info sits 100 above centre, and Brainya sits another 80 above Info.
-    float ai = 0;
-    float aj = 100;
-    float qai = Settings.WinSize.Center.X + ai;
-    float qaj = Settings.WinSize.Center.Y + aj;
-    InfoPosition = new CCPoint(qai, qaj);
+    InfoPosition = new CCPoint(Settings.WinSize.Center.X, Settings.WinSize.Center.Y + 100);
     Info.Position = InfoPosition;
-    Brainya.Position = new CCPoint(qai, qaj + 80);
+    Brainya.Position = new CCPoint(InfoPosition.X, InfoPosition.Y + 80);
 
     SetupTutorial();
   }
@@ -60,45 +52,23 @@ sealed class TheMessenger : CommonSingleton<TheMessenger> {
   /// caption for a step, so inserting or removing entries shifts which game event shows which hint.
   /// </summary>
   void SetupTutorial() {
-    var position = Settings.WinSize.Center;
-
-    float al = 0;
-    float am = -100;
-    float qal = Settings.WinSize.Center.X + al;
-    float qam = Settings.WinSize.Center.Y + am;
-    position = new CCPoint(qal, qam);
+    var position = new CCPoint(Settings.WinSize.Center.X, Settings.WinSize.Center.Y - 100);
     mMessages.Add(new System.Tuple<string, CCPoint>("Tap Play to Start", position));
 
 
-    float bl = -(Settings.WinSize.Width * 0.25f);
-    float bm = (Settings.WinSize.Height * 0.25f);
-    float qbl = Settings.WinSize.Center.X + bl;
-    float qbm = Settings.WinSize.Center.Y + bm;
-    position = new CCPoint(qbl, qbm);
+    position = new CCPoint(Settings.WinSize.Center.X - Settings.WinSize.Width * 0.25f, Settings.WinSize.Center.Y + Settings.WinSize.Height * 0.25f);
     mMessages.Add(new System.Tuple<string, CCPoint>("Memorize this", position));
 
-    float cl = -(Settings.WinSize.Width * 0.25f);
-    float cm = -(Settings.WinSize.Height * 0.25f);
-    float qcl = Settings.WinSize.Center.X + cl;
-    float qcm = Settings.WinSize.Center.Y + cm;
-    position = new CCPoint(qcl, qcm);
+    position = new CCPoint(Settings.WinSize.Center.X - Settings.WinSize.Width * 0.25f, Settings.WinSize.Center.Y - Settings.WinSize.Height * 0.25f);
     mMessages.Add(new System.Tuple<string, CCPoint>("Tap what you saw", position));
 
-    float dl = 0;
-    float dm = -(Settings.WinSize.Height * 0.25f);
-    float qdl = Settings.WinSize.Center.X + dl;
-    float qdm = Settings.WinSize.Center.Y + dm;
-    position = new CCPoint(qdl, qdm);
+    position = new CCPoint(Settings.WinSize.Center.X, Settings.WinSize.Center.Y - Settings.WinSize.Height * 0.25f);
     mMessages.Add(new System.Tuple<string, CCPoint>("You chose these, answer is above", position));
 
     position = Settings.OffScreen;
     mMessages.Add(new System.Tuple<string, CCPoint>("", position));
 
-    float fl = 0;
-    float fm = 80;
-    float qfl = Settings.WinSize.Center.X + fl;
-    float qfm = Settings.WinSize.Center.Y + fm;
-    position = new CCPoint(qfl, qfm);
+    position = new CCPoint(Settings.WinSize.Center.X, Settings.WinSize.Center.Y + 80);
     mMessages.Add(new System.Tuple<string, CCPoint>("Tap me, Brainya for a different challenge", position));
 
     position = Settings.OffScreen;
@@ -106,11 +76,7 @@ sealed class TheMessenger : CommonSingleton<TheMessenger> {
     mMessages.Add(new System.Tuple<string, CCPoint>("", position));
 
 
-    float gl = 0;
-    float gm = 80;
-    float qgl = Settings.WinSize.Center.X + gl;
-    float qgm = Settings.WinSize.Center.Y + gm;
-    position = new CCPoint(qgl, qgm);
+    position = new CCPoint(Settings.WinSize.Center.X, Settings.WinSize.Center.Y + 80);
     mMessages.Add(new System.Tuple<string, CCPoint>("Tap Heart to lock and unlock challenge difficulty", position));
 
     position = Settings.OffScreen;
@@ -125,10 +91,10 @@ sealed class TheMessenger : CommonSingleton<TheMessenger> {
     if (Count > 0) {
       // The modulo keeps any CurrentIndex in range, for example 12 % 10 = 2.
       int stepIndex = CurrentIndex % Count;
-      var mm = mMessages[stepIndex];
-      if (mm != null) {
-        Messages.Text = mm.Item1;
-        Messages.Position = mm.Item2;
+      var message = mMessages[stepIndex];
+      if (message != null) {
+        Messages.Text = message.Item1;
+        Messages.Position = message.Item2;
       }
     }
   }
