@@ -62,21 +62,21 @@ namespace RalleNix
             Menu = CommonSingleton<TheMenu>.Instance;
 
             Particles = new CCParticleGalaxyCustom(Settings.Middle);
-            Layer.AddChild(Particles, 2);
+            Layer.AddChild(Particles, (int)eLayer.eLayerEmitter);
             Particles.RandomColor();
 
-            mSpritesCreated = new List<CCSpriteCustom>(new CCSpriteCustom[10]); // Maximum amount of keys
-            mSpritesChosen  = new List<CCSpriteCustom>(new CCSpriteCustom[15]); // Maximum amount of buttons
-            mSpritesAnswer  = new List<CCSpriteCustom>(new CCSpriteCustom[15]); // Maximum amount for answer
+            mSpritesCreated = new List<CCSpriteCustom>(new CCSpriteCustom[(int)eMaximums.eSpritesCreatedMax]); // Maximum amount of keys
+            mSpritesChosen  = new List<CCSpriteCustom>(new CCSpriteCustom[(int)eMaximums.eSpritesChosenMax]); // Maximum amount of buttons
+            mSpritesAnswer  = new List<CCSpriteCustom>(new CCSpriteCustom[(int)eMaximums.eSpritesDisplayedMax]); // Maximum amount for answer
 
             DrawNode = new CCDrawNode();
-            Layer.AddChild(DrawNode, 0);
+            Layer.AddChild(DrawNode, (int)eLayer.eLayerBackground);
 
             LabelTheLevel = new CCLabel("00", Settings.FontName, 22f, CCLabelFormat.SpriteFont);
-            Layer.AddChild(LabelTheLevel, 5);
+            Layer.AddChild(LabelTheLevel, (int)eLayer.eLayerScreenLabel);
 
             LabelTheSpeed = new CCLabel("1", Settings.FontName, 22f, CCLabelFormat.SpriteFont);
-            Layer.AddChild(LabelTheSpeed, 5);
+            Layer.AddChild(LabelTheSpeed, (int)eLayer.eLayerScreenLabel);
             
             Messenger = CommonSingleton<TheMessenger>.Instance;
             DrawInterface();
@@ -104,7 +104,7 @@ namespace RalleNix
                 new CCPoint(halfWidth - halfDisplaySize_X, halfHeight + halfDisplaySize_Y),
             };
 
-            DrawNode.DrawPolygon(vertices, 4, new CCColor4B(), 6f, new CCColor4B((byte)24, (byte)0, (byte)255), true);
+            DrawNode.DrawPolygon(vertices, 4, new CCColor4B(), 6f, new CCColor4B(24, 0, 255), true);
 
             float halfLabelWidth = 30f;
             float halfLabelHeight = 25f;
@@ -117,7 +117,7 @@ namespace RalleNix
                 new CCPoint(halfLabelPosition_X + halfLabelWidth, halfLabelPosition_Y + halfLabelHeight),
                 new CCPoint(halfLabelPosition_X - halfLabelWidth, halfLabelPosition_Y + halfLabelHeight),
             };
-            DrawNode.DrawPolygon(verticesLevel, 4, new CCColor4B(), 3f, new CCColor4B((byte)24, (byte)0, (byte)255), true);
+            DrawNode.DrawPolygon(verticesLevel, 4, new CCColor4B(), 3f, new CCColor4B(24, 0, 255), true);
             LabelTheLevel.Position = new CCPoint(halfLabelPosition_X, halfLabelPosition_Y);
 
             float speedHalfLabelWidth = 20f;
@@ -131,7 +131,7 @@ namespace RalleNix
                 new CCPoint(speedHalfLabelPosition_X + speedHalfLabelWidth, speedHalfLabelPosition_Y + speedHalfLabelHeight),
                 new CCPoint(speedHalfLabelPosition_X - speedHalfLabelWidth, speedHalfLabelPosition_Y + speedHalfLabelHeight),
             };
-            DrawNode.DrawPolygon(verticesSpeed, 4, new CCColor4B(), 3f, new CCColor4B((byte)24, (byte)0, (byte)255), true);
+            DrawNode.DrawPolygon(verticesSpeed, 4, new CCColor4B(), 3f, new CCColor4B(24, 0, 255), true);
             LabelTheSpeed.Position = new CCPoint(speedHalfLabelPosition_X, speedHalfLabelPosition_Y);
 
         }
@@ -197,7 +197,7 @@ namespace RalleNix
                 sprite.Initialize(shapeType);
                 mSpritesCreated[index] = sprite;
                 sprite.Position = Settings.OffScreen;
-                Layer.AddChild(sprite, 3);
+                Layer.AddChild(sprite, (int)eLayer.eLayerItem);
             }
         }
 
@@ -221,7 +221,7 @@ namespace RalleNix
                 }
                 sprite_Temp.Position = Settings.OffScreen;
                 mSpritesAnswer[index_Temp] = sprite_Temp;
-                Layer.AddChild(sprite_Temp, 3);
+                Layer.AddChild(sprite_Temp, (int)eLayer.eLayerItem);
             }
         }
 
@@ -279,7 +279,7 @@ namespace RalleNix
             float halfWidth = size.Width / 2f;
             float halfHeight = size.Height / 2f;
 
-            int maxPerRow = 5;
+            int maxPerRow = Settings.MaxLineLength;
             var spriteSize = sprite.GetShape.Size;
 
             if (AudioState == eAudioState.eAudioStateEnabled)
@@ -382,7 +382,7 @@ namespace RalleNix
             CCSpriteCustom sprite = (CCSpriteCustom)item.Clone();
             sprite.Position = Settings.OffScreen;
             mSpritesChosen[sPresentChosenCounter++] = sprite;
-            Layer.AddChild(sprite, 3);
+            Layer.AddChild(sprite, (int)eLayer.eLayerItem);
             PresentChosen();
 
             if (sPresentChosenCounter >= SpritesAnswerCount)
@@ -604,7 +604,7 @@ namespace RalleNix
 
         private void RandomizeShape()
         {
-            CurrentShapeType = (eShape)(TheGame.Random.Next() % 4);
+            CurrentShapeType = (eShape)(TheGame.Random.Next() % (int)eMaximums.eShapeTypeMax);
         }
 
         public void ActionStart()
