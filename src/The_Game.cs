@@ -209,19 +209,17 @@ namespace RalleNix
             int noteCounter = 4;
             for (int index = 0; index < maxAnswers; index++)
             {
-                int index_Temp = index;
                 int indexAnswer = Random.Next() % maxItems;
                 CCSpriteCustom sprite = mSpritesCreated[indexAnswer];
                 if (sprite == null) { continue; }
-                var size = sprite.GetShape.Size;
-                CCSpriteCustom sprite_Temp = (CCSpriteCustom)sprite.Clone();
+                CCSpriteCustom spriteAnswer = (CCSpriteCustom)sprite.Clone();
                 if (noteCounter-- > 0)
                 {
-                    CommonSingleton<TheAudio>.Instance.PlayNote(sprite_Temp.GetShape.Id);
+                    CommonSingleton<TheAudio>.Instance.PlayNote(spriteAnswer.GetShape.Id);
                 }
-                sprite_Temp.Position = Settings.OffScreen;
-                mSpritesAnswer[index_Temp] = sprite_Temp;
-                Layer.AddChild(sprite_Temp, (int)eLayer.eLayerItem);
+                spriteAnswer.Position = Settings.OffScreen;
+                mSpritesAnswer[index] = spriteAnswer;
+                Layer.AddChild(spriteAnswer, (int)eLayer.eLayerItem);
             }
         }
 
@@ -230,30 +228,26 @@ namespace RalleNix
             int indexY = 0;
             var itemsCreated = mSpritesCreated;
             int itemsCount = SpritesCreatedCount;
-            int maxItems = itemsCount;
 
             for (int index = 0; index < itemsCount; index++)
             {
-                int index_Temp = index;
                 CCSpriteCustom sprite = itemsCreated[index];
                 if (sprite == null) { continue; }
-                DisplayOnScreen(index_Temp, ref indexY, sprite, maxItems, 0.35f);
+                DisplayOnScreen(index, ref indexY, sprite, itemsCount, 0.35f);
             }
         }
 
         public void DisplayAnswer()
         {
             int indexY = 0;
-            var itemsChosen = mSpritesAnswer;
+            var itemsAnswer = mSpritesAnswer;
             int itemsCount = SpritesAnswerCount;
-            int maxItems = itemsCount;
 
             for (int index = 0; index < itemsCount; index++)
             {
-                int index_Temp = index;
-                CCSpriteCustom sprite = itemsChosen[index];
+                CCSpriteCustom sprite = itemsAnswer[index];
                 if (sprite == null) { continue; }
-                DisplayOnScreen(index_Temp, ref indexY, sprite, maxItems, 0.85f);
+                DisplayOnScreen(index, ref indexY, sprite, itemsCount, 0.85f);
             }
         }
 
@@ -262,14 +256,12 @@ namespace RalleNix
             int indexY = 0;
             var itemsChosen = mSpritesChosen;
             int itemsCount = SpritesAnswerCount;
-            int maxItems = itemsCount;
 
             for (int index = 0; index < itemsCount; index++)
             {
-                int index_Temp = index;
                 CCSpriteCustom sprite = itemsChosen[index];
                 if (sprite == null) { continue; }
-                DisplayOnScreen(index_Temp, ref indexY, sprite, maxItems, 0.35f);
+                DisplayOnScreen(index, ref indexY, sprite, itemsCount, 0.35f);
             }
         }
 
@@ -277,7 +269,6 @@ namespace RalleNix
         {
             var size = Settings.WinSize;
             float halfWidth = size.Width / 2f;
-            float halfHeight = size.Height / 2f;
 
             int maxPerRow = Settings.MaxLineLength;
             var spriteSize = sprite.GetShape.Size;
@@ -290,7 +281,6 @@ namespace RalleNix
             float paddingX = 1.25f; // more than 1 would space apart
             float spaceX = paddingX * spriteSize.Width;
 
-            bool isOddInNumber = maxItems % 2 == 1;
             float positionX = halfWidth - maxPerRow * spaceX / 2f + spriteSize.Width / 2f;
             int indexX = index % maxPerRow;
             float posX = spaceX * indexX;
@@ -338,13 +328,10 @@ namespace RalleNix
         
         public void PresentItems(List<CCSpriteCustom> sprites)
         {
-            ref int counter = ref sPresentCounter;
-            ref int indexY = ref sPresentIndexY;
-
             int maxItems = SpritesAnswerCount;
-            if (counter == maxItems) { return; }
+            if (sPresentCounter == maxItems) { return; }
 
-            PresentItems(ref counter, ref indexY, sprites);
+            PresentItems(ref sPresentCounter, ref sPresentIndexY, sprites);
         }
 
         private void PresentItems(ref int index, ref int indexY, List<CCSpriteCustom> sprites)
@@ -362,11 +349,8 @@ namespace RalleNix
 
         private void PresentItemsReset()
         {
-            ref int counter = ref sPresentCounter;
-            ref int indexY = ref sPresentIndexY;
-            
-            counter = 0;
-            indexY = 0;
+            sPresentCounter = 0;
+            sPresentIndexY = 0;
         }
 
         private void PresentChosenReset()
@@ -396,9 +380,8 @@ namespace RalleNix
 
         public void PresentAnswersTicker(float interval = 1f)
         {
-            ref int counter = ref sPresentCounter;
             int maxAnswers = SpritesAnswerCount;
-            if (counter >= maxAnswers)
+            if (sPresentCounter >= maxAnswers)
             {
                 HideItems();
                 Layer.Unschedule(PresentAnswersTicker);
@@ -631,18 +614,16 @@ namespace RalleNix
 
         public void ActionStartFullAnswer_Adaptive()
         {
+            if (CommonSingleton<TheMessenger>.Instance.CurrentIndex == 2)
             {
-                if (CommonSingleton<TheMessenger>.Instance.CurrentIndex == 2)
-                {
-                    CommonSingleton<TheMessenger>.Instance.CurrentIndex = 1;
-                }
-                CommonSingleton<TheMessenger>.Instance.ShowTutorialSingle();
-                CommonSingleton<TheMenu>.Instance.ShowPlayControls();
-                LevelSet_Adaptive();
-                CreateLevel();
-                CreateQuestion();
-                ActionProgressFullAnswer();
+                CommonSingleton<TheMessenger>.Instance.CurrentIndex = 1;
             }
+            CommonSingleton<TheMessenger>.Instance.ShowTutorialSingle();
+            CommonSingleton<TheMenu>.Instance.ShowPlayControls();
+            LevelSet_Adaptive();
+            CreateLevel();
+            CreateQuestion();
+            ActionProgressFullAnswer();
         }
 
         private void ActionStartSingleAnswer_Adaptive()
@@ -661,8 +642,7 @@ namespace RalleNix
             PresentChosenReset();
 
             if (LevelSpeed <= 0) { LevelSpeed = 0; }
-            float levelSpeed = 1f;
-            levelSpeed = LevelSpeed;
+            float levelSpeed = LevelSpeed;
             if (levelSpeed <= 0f) { levelSpeed = 0.25f; }
             Layer.Schedule(PresentAnswersTicker, sLevelSpeed / levelSpeed);
         }
@@ -733,7 +713,6 @@ namespace RalleNix
         {
             if (LevelSpeed <= 0) { LevelSpeed = 0; }
 
-            float levelSpeed = LevelSpeed;
             int speedHelper = 0; // To help out with calculation while at min amount
             if (LevelSpeed == 0){ speedHelper = 5; }
 
@@ -755,7 +734,6 @@ namespace RalleNix
 
         public void UndoOne()
         {
-            int chosenCounter = sPresentChosenCounter;
             int undoCounter = sPresentChosenCounter - 1;
             if (undoCounter < 0) { return; }
 
@@ -840,16 +818,14 @@ namespace RalleNix
 
         private void ChangeColor()
         {
-            Random random = RalleNix.TheGame.Random;
+            Random random = TheGame.Random;
             ChangeColor((byte)(random.Next() % 255), (byte)(random.Next() % 255), (byte)(random.Next() % 255));
 
         }
 
         private void ChangeColor(byte r, byte g, byte b)
         {
-            CCColor3B color3B = new CCColor3B(r, g, b);
-            CCColor4F color4B = new CCColor4F(color3B);
-            StartColor = color4B;
+            StartColor = new CCColor4F(new CCColor3B(r, g, b));
         }
 
         public void RandomColor()
