@@ -271,14 +271,10 @@ namespace RalleNix
         /// </summary>
         void InitializationHelper(int[] indexes, int count, string label)
         {
-            var rand = new Random();
-            // This random pick is overwritten by the table lookup.
-            int index = rand.Next() % count;
-            int r = Id;
             ShuffleIndexes(indexes, count);
             // The index table is used as a permutation, so Ids unique within a round give unique
             // symbols.
-            index = indexes[r];
+            int index = indexes[Id];
             Index = index;
 
             mLabel = new CCLabel(label.Substring(index, 1), Settings.FontName_System, 64,
@@ -294,7 +290,7 @@ namespace RalleNix
             int shape = random.Next() % 3 + (int)eShape.eShapeCircle;
 
             // Size ranges from 35 to 69: random offset 0..34 plus half of DefaultShapeSize (70).
-            int x = (random.Next() % (int)(DefaultShapeSize / 2)) + DefaultShapeSize / 2;
+            int x = (random.Next() % (DefaultShapeSize / 2)) + DefaultShapeSize / 2;
             mShapeSize = new CCSize(x, x);
 
             switch ((eShape)shape)
