@@ -32,20 +32,20 @@ namespace RalleNix
 
             AddEventListener(touchListener, this);
 
-            var node3 = new CCDrawNode();
-            AddChild(node3);
-            node3.PositionX = 100.0f;
-            node3.PositionY = 100.0f;
-            node3.DrawCircle(new CCPoint(), 20, CCColor4B.White);
+            var circleNode = new CCDrawNode();
+            AddChild(circleNode);
+            circleNode.PositionX = 100.0f;
+            circleNode.PositionY = 100.0f;
+            circleNode.DrawCircle(new CCPoint(), 20, CCColor4B.White);
             
             var size = Settings.WinSize;
-            var x = new CCParticleGalaxyCustom(new CCPoint(size.Width / 2F, size.Height / 2F));
-            AddChild(x, (int)eLayer.eLayerBackground);
-            x.RandomColor();
+            var particles = new CCParticleGalaxyCustom(new CCPoint(size.Width / 2F, size.Height / 2F));
+            AddChild(particles, (int)eLayer.eLayerBackground);
+            particles.RandomColor();
 
-            var node2 = new CCDrawNode();
-            AddChild(node2);
-            node2.Position = new CCPoint(0, 0);
+            var outlineNode = new CCDrawNode();
+            AddChild(outlineNode);
+            outlineNode.Position = new CCPoint(0, 0);
             var winSize = Settings.WinSize;
             var height = winSize.Height;
             var width = winSize.Width;
@@ -64,7 +64,7 @@ namespace RalleNix
                 new CCPoint(center - barSeparation, midHeight + barLength), 
             };
 
-            node2.DrawPolygon(polygon, 4, new CCColor4B(), 6, new CCColor4B(0x18, 0x00, 0xFF),true);
+            outlineNode.DrawPolygon(polygon, 4, new CCColor4B(), 6, new CCColor4B(0x18, 0x00, 0xFF),true);
 
 
             const float barSeparation2 = 30;
@@ -79,7 +79,7 @@ namespace RalleNix
                 new CCPoint(center - barSeparation2, middle + barLength2), 
             };
 
-            node2.DrawPolygon(polygon2, 4, new CCColor4B(), 3, new CCColor4B(0x18, 0x00, 0xFF),true);
+            outlineNode.DrawPolygon(polygon2, 4, new CCColor4B(), 3, new CCColor4B(0x18, 0x00, 0xFF),true);
         }
 
         void OnTouchesBegan(System.Collections.Generic.List<CCTouch> touches, CCEvent touchEvent)
